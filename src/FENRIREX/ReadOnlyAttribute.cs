@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace FENRIREX
+{
+	public class ReadOnlyAttribute : PropertyAttribute
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class TSSelectionColourer : ISelectHandler
+{
+    public CanvasRenderer selectionObject;
+    public Color normalColor = Color.blue;
+    public Color selectedColor = Color.blue;
+
+    public void OnSelect(BaseEventData eventData) {
+
+        if (!selectionObject) { return; }
+
+        selectionObject.SetColor(selectionObject ? selectedColor : normalColor);
+    }
+
+}
