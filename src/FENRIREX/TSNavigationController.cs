@@ -158,6 +158,7 @@ namespace FENRIREX
 					{
 						transitionType = TransitionCommand.TransitionType.PushNavigation,
 						baseViewController = newNavigationController,
+						transitionOutCurrent = transitionOutCurrent,
 						animated = animated
 					});
 					FENRIREXDebug.Log("Adding " + transitionQueue[transitionQueue.Count-1].transitionType + " to queue");
@@ -183,6 +184,7 @@ namespace FENRIREX
 				FENRIREXDebug.LogWarning("Pushed navigationcontroller is already on a different navigationStack!");
 				return null;
 			}
+			SetIsInTransition(true);
 
 			return StartCoroutine(PushNavigationControllerRoutine(newNavigationController, transitionOutCurrent, animated));
 		}
@@ -861,7 +863,7 @@ namespace FENRIREX
 					PopToViewController(nextAction.baseViewController as TSViewController, nextAction.animated);
 					break;
 				case TransitionCommand.TransitionType.PushNavigation:
-					PushNavigationController(nextAction.baseViewController as TSNavigationController, nextAction.animated);
+					PushNavigationController(nextAction.baseViewController as TSNavigationController, nextAction.transitionOutCurrent, nextAction.animated);
 					break;
 				case TransitionCommand.TransitionType.PopNavigation:
 					PopNavigationController(nextAction.animated);
@@ -886,6 +888,7 @@ namespace FENRIREX
 
 			public TransitionType transitionType;
 			public TSBaseViewController baseViewController;
+			public bool transitionOutCurrent = true;
 			public bool animated = true;
 
 			public TransitionCommand()

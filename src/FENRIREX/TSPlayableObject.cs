@@ -22,7 +22,7 @@ namespace FENRIREX
         bool unscaledTime;
 
         float timeToPlay;
-        bool playAfterTime;
+        protected bool playAfterTime;
         bool cachedPlayDirection;
 
         protected virtual void PlayInternal(bool forward) { }

@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine (not Unity): UnityAction delegates and UnityEvent listener lists.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => listeners.Add(call);
+
+        public void RemoveListener(UnityAction call) => listeners.RemoveAll(l => l.Equals(call));
+
+        public void Invoke()
+        {
+            foreach (UnityAction listener in listeners.ToArray())
+            {
+                listener();
+            }
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+
+        public void RemoveListener(UnityAction<T0> call) => listeners.RemoveAll(l => l.Equals(call));
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> listener in listeners.ToArray())
+            {
+                listener(arg0);
+            }
+        }
+    }
+}
