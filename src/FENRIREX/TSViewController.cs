@@ -1,7 +1,7 @@
 /*
  * A view shown and hidden by a TSNavigationController. Its transitions fade the CanvasGroup's
  * alpha in or out over transitionTime when animated, at once when not, and the back key pops it
- * while it is the top view.
+ * while it is the top view and not fading.
  */
 using System.Collections;
 using UnityEngine;
@@ -21,8 +21,10 @@ namespace FENRIREX
         /// </summary>
         public virtual void HandleInput()
         {
-            // The back key: Escape, which is also Android's back button.
-            if (Input.GetKeyDown(KeyCode.Escape))
+            // The back key: Escape, which is also Android's back button. Ignored while this view
+            // fades in or out, so a view already being popped is not popped again (a nested
+            // navigation controller's Update passes it the same press as the outer one's).
+            if (Input.GetKeyDown(KeyCode.Escape) && !IsInTransition)
             {
                 Back();
             }
