@@ -57,6 +57,12 @@ namespace FENRIREX
             if (fab == null)
             {
                 fab = UnityEngine.Object.Instantiate(tweenFab, group.tweenTarget.transform);
+                // Stopped here, not in the copy's Awake: under an inactive target Awake waits for
+                // activation and would stop a tween played before it.
+                foreach (UITweener tweener in fab.GetComponents<UITweener>())
+                {
+                    tweener.enabled = false;
+                }
                 fab.gameObject.SetActive(true);
             }
 
