@@ -206,9 +206,9 @@ public static class FENRIREXExtensions
             result++;
         }
 		
-        // Only edge positions are counted, so an otherRect that fully encloses rect scores 0 and
-        // reports Outside.
-        if (result == 0)
+        // otherRect is outside when its span misses rect's on either axis. An otherRect that
+        // fully encloses rect scores 0 and reports Partial.
+        if (otherMax_x < rect.x || otherMin_x > rect.x + rect.width || otherMax_y < rect.y || otherMin_y > rect.y + rect.height)
         {
             return RectContainResult.Outside;
         }

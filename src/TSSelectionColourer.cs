@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class TSSelectionColourer : ISelectHandler
+public class TSSelectionColourer : MonoBehaviour, ISelectHandler, IDeselectHandler
 {
     public CanvasRenderer selectionObject;
     public Color normalColor = Color.blue;
@@ -13,6 +13,13 @@ public class TSSelectionColourer : ISelectHandler
         if (!selectionObject) { return; }
 
         selectionObject.SetColor(selectionObject ? selectedColor : normalColor);
+    }
+
+    public void OnDeselect(BaseEventData eventData) {
+
+        if (!selectionObject) { return; }
+
+        selectionObject.SetColor(normalColor);
     }
 
 }

@@ -422,9 +422,9 @@ namespace FENRIREX
         
         void OnDisable()
         {
-            // Ends playback and reports completion even mid-play. This flag is not checked, so
-            // onFinished may fire again after completion has already been raised.
-            if (raiseOnFinishedOnDisable)
+            // Ends playback and reports completion even mid-play. Only a play still running is
+            // ended, so onFinished fires once per Play.
+            if (raiseOnFinishedOnDisable && isPlaying)
             {
                 isPlaying = false;
                 didTriggerFinished = true;
@@ -439,8 +439,7 @@ namespace FENRIREX
         internal int mActive = 0;
 
         /// <summary>
-        /// An OnDrag group plays forward when a drag begins and in reverse on a drop, whatever
-        /// alsoPlayReverse says. An OnDrop group reacts here only with alsoPlayReverse, and then
+        /// An OnDrag group plays forward when a drag begins. An OnDrop group with alsoPlayReverse
         /// plays in reverse.
         /// </summary>
         public virtual void OnBeginDrag(PointerEventData eventData)
@@ -456,18 +455,18 @@ namespace FENRIREX
         }
 
         /// <summary>
-        /// Mirrors OnBeginDrag: OnDrag groups always play in reverse here, and OnDrop groups play
-        /// forward only when alsoPlayReverse is set.
+        /// Mirrors OnBeginDrag: OnDrop groups play forward, and OnDrag groups with alsoPlayReverse
+        /// play in reverse.
         /// </summary>
         public virtual void OnDrop(PointerEventData eventData)
         {
-            if (triggerCondition == CustomEventTriggerType.OnDrag)
-            {
-                Play(false);
-            }
-            else if (alsoPlayReverse && triggerCondition == CustomEventTriggerType.OnDrop)
+            if (triggerCondition == CustomEventTriggerType.OnDrop)
             {
                 Play(true);
+            }
+            else if (alsoPlayReverse && triggerCondition == CustomEventTriggerType.OnDrag)
+            {
+                Play(false);
             }
         }
 
@@ -588,38 +587,37 @@ namespace FENRIREX
         }
 
         /// <summary>
-        /// With SelectIsAlsoHover, OnSelect and OnHoverEnter groups play in reverse without needing
-        /// alsoPlayReverse, and OnDeselect groups with alsoPlayReverse play forward. Otherwise only
-        /// OnSelect and OnDeselect groups react.
+        /// Mirrors OnSelect: OnDeselect groups play forward, and OnSelect groups with
+        /// alsoPlayReverse play in reverse. With SelectIsAlsoHover, OnHoverEnter groups with
+        /// alsoPlayReverse play in reverse too.
         /// </summary>
         public virtual void OnDeselect(BaseEventData eventData)
         {
             if (SelectIsAlsoHover)
             {
-                if (triggerCondition == CustomEventTriggerType.OnSelect
-                    || triggerCondition == CustomEventTriggerType.OnHoverEnter)
+                if (triggerCondition == CustomEventTriggerType.OnDeselect)
                 {
-                    Play(false);
+                    Play(true);
                 }
                 else if (alsoPlayReverse &&
                          (
-                             triggerCondition == CustomEventTriggerType.OnDeselect
+                             triggerCondition == CustomEventTriggerType.OnSelect
                              || triggerCondition == CustomEventTriggerType.OnHoverEnter
                             ))
                 {
-                    Play(true);
+                    Play(false);
                 }
             }
             else
             {
-                if (triggerCondition == CustomEventTriggerType.OnSelect)
-                {
-                    Play(false);
-                }
-                else if (alsoPlayReverse &&
-                    triggerCondition == CustomEventTriggerType.OnDeselect)
+                if (triggerCondition == CustomEventTriggerType.OnDeselect)
                 {
                     Play(true);
+                }
+                else if (alsoPlayReverse &&
+                    triggerCondition == CustomEventTriggerType.OnSelect)
+                {
+                    Play(false);
                 }
             }
         }

@@ -384,8 +384,8 @@ namespace FENRIREX
 
 			yield return StartCoroutine(TransitionOutNavigationControllerRoutine(this, animated));
 
-			navigationStack.Clear();
 			PopAllFromStack();
+			navigationStack.Clear();
 
 			NavigationController.navigationStack.Remove(this);
 
@@ -405,6 +405,7 @@ namespace FENRIREX
 			NavigationController.SetIsInTransition(false);
 			NavigationController = null;
 			nextController.ViewDidAppear(animated);
+			HandleNextQueueItem();
 		}
 
 		public Coroutine PopViewController(bool animated = true)

@@ -39,9 +39,7 @@ namespace FENRIREX
         {
             get
             {
-                // This reads rect.width but the setter writes sizeDelta.x. The two agree only when
-                // the left and right anchors coincide.
-                return cachedRectTransform.rect.width;
+                return cachedRectTransform.sizeDelta.x;
             }
             set
             {

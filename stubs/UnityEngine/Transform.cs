@@ -74,7 +74,5 @@ namespace UnityEngine
             get { return size; }
             set { size = value; }
         }
-
-        public Rect rect => new Rect(-size.x / 2f, -size.y / 2f, size.x, size.y);
     }
 }

@@ -61,6 +61,8 @@ public class HelperTests : SceneTest
         Assert.Equal(RectContainResult.Inside, rect.Contains(new Rect(2, 2, 5, 5)));
         Assert.Equal(RectContainResult.Partial, rect.Contains(new Rect(5, 5, 10, 10)));
         Assert.Equal(RectContainResult.Outside, rect.Contains(new Rect(20, 20, 5, 5)));
+        Assert.Equal(RectContainResult.Outside, rect.Contains(new Rect(20, 2, 5, 5)));
+        Assert.Equal(RectContainResult.Partial, rect.Contains(new Rect(-5, -5, 20, 20)));
     }
 
     [Fact]
@@ -116,15 +118,18 @@ public class HelperTests : SceneTest
     }
 
     [Fact]
-    public void SelectionColourer_GivesTheRendererItsSelectedColour()
+    public void SelectionColourer_GivesTheRendererItsSelectedColourWhenTheEventSystemSelectsIt()
     {
-        CanvasRenderer renderer = new GameObject("Image").AddComponent<CanvasRenderer>();
-        TSSelectionColourer colourer = new TSSelectionColourer { selectionObject = renderer, selectedColor = Color.red };
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject image = new GameObject("Image");
+        TSSelectionColourer colourer = image.AddComponent<TSSelectionColourer>();
+        colourer.selectionObject = image.AddComponent<CanvasRenderer>();
+        colourer.selectedColor = Color.red;
 
-        colourer.OnSelect(new BaseEventData(null));
+        UGUIUtil.SetSelectedGameObject(image);
 
-        Assert.Equal(Color.red, renderer.GetColor());
-        new TSSelectionColourer().OnSelect(null);
+        Assert.Equal(Color.red, colourer.selectionObject.GetColor());
+        new GameObject("Plain").AddComponent<TSSelectionColourer>().OnSelect(null);
     }
 
     [Fact]

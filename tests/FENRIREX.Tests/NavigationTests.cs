@@ -179,6 +179,37 @@ public class NavigationTests : SceneTest
     }
 
     [Fact]
+    public void PushNavigationController_QueuedDuringTransition_KeepsItsSettings()
+    {
+        TSViewController nestedRoot = View("NestedRoot", false);
+        TSNavigationController nested = Navigation(nestedRoot);
+
+        nav.PushViewController(a);
+        nav.PushNavigationController(nested, true, false);
+        Frames(20);
+
+        AssertSettled(a, nested);
+        AssertShown(nestedRoot);
+        AssertHidden(a);
+    }
+
+    [Fact]
+    public void PopNavigationController_FreesItsViewsThenRunsWhatWasQueuedOnIt()
+    {
+        TSNavigationController nested = Navigation(View("NestedRoot", false));
+        nav.PushNavigationController(nested, true, false);
+        nested.PushViewController(a, false);
+
+        nested.PopNavigationController();
+        nested.PushViewController(b, false);
+        Frames(20);
+        Assert.Equal(new TSBaseViewController[] { b }, nested.NavigationStack);
+
+        nav.PushViewController(a, false);
+        AssertSettled(a);
+    }
+
+    [Fact]
     public void BackKey_PopsTopViewOrWarnsWithOnlyTheRoot()
     {
         nav.PushViewController(a, false);
