@@ -93,7 +93,7 @@ namespace AnimationOrTween
         /// <summary>
         /// Play the tween when the collider gets unhovered.
         /// </summary>
-        OnHoverFalse = 0x4,
+        OnHoverFalse = 4,
 
         /// <summary>
         /// Play the tween when the collider gets pressed.
@@ -103,7 +103,7 @@ namespace AnimationOrTween
         /// <summary>
         /// Play the tween when the collider gets unpressed.
         /// </summary>
-        OnPressFalse = 0x6,
+        OnPressFalse = 6,
 
         /// <summary>
         /// Play the tween when the script gets activated.
