@@ -25,8 +25,7 @@ namespace FENRIREX
         IBeginDragHandler,
         IDropHandler,
         ISelectHandler,
-        IDeselectHandler,
-        IEventSystemHandler
+        IDeselectHandler
     {
         /// <summary>
         /// Shared by every group. When true, select and deselect also drive groups whose trigger is
@@ -210,8 +209,7 @@ namespace FENRIREX
             else
             {
                 activated = false;
-                var tweenCount = tweens.Count;
-                for (int i = 0, imax = tweenCount; i < imax; ++i)
+                for (int i = 0, imax = tweens.Count; i < imax; ++i)
                 {
                     var tween = tweens[i];
 
@@ -654,9 +652,7 @@ namespace FENRIREX
         /// </summary>
         private void OnTweenFinished()
         {
-            int num = this.mActive - 1;
-            this.mActive = num;
-            if (num == 0 && TSEffectsGroup.current == null)
+            if (--this.mActive == 0 && TSEffectsGroup.current == null)
             {
                 TSEffectsGroup.current = this;
                 TSEffectsGroup.current = null;
