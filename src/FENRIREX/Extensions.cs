@@ -1,5 +1,4 @@
 using UnityEngine;
-using FENRIREX;
 using System;
 
 namespace FENRIREX
@@ -99,10 +98,10 @@ namespace FENRIREX
             {
                 if (child.name == childName)
                 {
-                    var tempResult2 = child.GetComponent<T>();
-                    if (tempResult2 != null)
+                    T component = child.GetComponent<T>();
+                    if (component != null)
                     {
-                        return child.GetComponent<T>();
+                        return component;
                     }
                 }
                 T tempResult = FindChildWithName<T>(child, childName);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FENRIREX;
 
 namespace FENRIREX
 {
@@ -49,7 +48,7 @@ namespace FENRIREX
                     cell.Selected = true;
                     UGUIUtil.SetSelectedGameObject(cell.gameObject);
                 }
-                else if (cell == null)
+                else
                 {
                     // Occurs when cell count changes (but still contains current selected index)
                     // and selected cell goes off screen, and then a move event happens
