@@ -12,7 +12,7 @@ public class TSSelectionColourer : MonoBehaviour, ISelectHandler, IDeselectHandl
 
         if (!selectionObject) { return; }
 
-        selectionObject.SetColor(selectionObject ? selectedColor : normalColor);
+        selectionObject.SetColor(selectedColor);
     }
 
     public void OnDeselect(BaseEventData eventData) {
